@@ -1903,7 +1903,7 @@ namespace BelviVio
                                                 //Product_ID
                                                 else if (countResponse == 11)
                                                 {
-                                                    Console.WriteLine("PRODUCT ID");
+                                                    ReadProductID(readResponse);
                                                 }
                                                 Console.WriteLine("Response: " + readResponse);
                                                 countResponse++;
@@ -2025,7 +2025,7 @@ namespace BelviVio
                                     //Product_ID
                                     else if (countResponse == 11)
                                     {
-                                        Console.WriteLine("PRODUCT ID");
+                                        ReadProductID(readResponse);
                                     }
                                     Console.WriteLine("Response: " + readResponse);
                                     countResponse++;
@@ -3949,6 +3949,47 @@ namespace BelviVio
 
             return reverse_str;
         }
+
+        //Read response ProductID
+        public string ReadProductID(string messageReceived)
+        {
+            string request = messageReceived.TrimStart(' ');
+            string[] request_splitted = request.Split(' ');
+            byte[] arrayBytes = new byte[request_splitted.Count()];
+            int i = 0;
+            string data2 = "";
+            string reverse_str = "";
+
+            foreach (string queue in request_splitted)
+            {
+                if (queue != "")
+                {
+                    arrayBytes[i] = (byte)Convert.ToInt32(queue, 16);
+                    i++;
+                }
+            }
+
+            // Each non-zero byte is one ASCII character. The four '*'-delimited fields stay as
+            // one text.
+            data2 = Encoding.ASCII.GetString(arrayBytes.Where(o => o != 0).ToArray());
+
+            if (InitConfig.productID_list.Any(o => o.Name == "Product ID"))
+            {
+                var productIDItem = InitConfig.productID_list.First(o => o.Name == "Product ID");
+
+                productIDItem.Value = data2;
+                this.Dispatcher.Invoke(() =>
+                {
+                    ProductIDListBox.Items.Refresh();
+                });
+            }
+            foreach (byte mReceived in arrayBytes)
+            {
+                reverse_str += mReceived.ToString("X2") + " ";
+            }
+
+            return reverse_str;
+        }
         #endregion
 
         #region ReadSingle
@@ -4249,7 +4290,7 @@ namespace BelviVio
                                     }
                                     else if(readProductID == true)
                                     {
-                                        
+                                        ReadProductID(overrunHertzStringResponse);
                                     }
                                     Console.WriteLine("RESPONSE: " + overrunHertzStringResponse);
                                 }

@@ -161,6 +161,7 @@ namespace BelviVio.Conf_Init_GUI
             chargerACStatus2_list.Add(new CAN { Name = "Instance", Description = "No description", Supported = true, Unit = " - " });
             chargerACStatus2_list.Add(new CAN { Name = "Peak Voltage", Description = "Input Sine peak Voltage", Supported = true, Unit = " - " });
             chargerACStatus2_list.Add(new CAN { Name = "Peak Current", Description = "Input Sine Peak Current", Supported = true, Unit = " - " });
+            chargerACStatus2_list.Add(new CAN { Name = "Ground Current", Description = "Input Sine Ground Current", Supported = true, Unit = " - " });
             // Supported is false only for this entry; every other field in these lists is flagged
             // as supported.
             chargerACStatus2_list.Add(new CAN { Name = "Capacity", Description = "Same Value as Shore Breaker Size", Supported = false, Unit = " - " });
