@@ -1026,10 +1026,10 @@ namespace BelviVio
                     }
                     else
                     {
-                        // An out-of-range address keeps the previous defaultAddress and
-                        // flagAddress, so the request may still go out with the last valid
-                        // address.
+                        // An out-of-range address clears flagAddress, so configComPort takes no
+                        // single read.
                         MessageBox.Show("ADDRESS INCORRECT(0 to 255)");
+                        flagAddress = false;
                     }
 
                 }
@@ -1473,14 +1473,14 @@ namespace BelviVio
                             i++;
                         }
                         i = 0;
+                        // Each frame's checksum is the XOR of its own bytes only.
+                        crc = 0;
                         for (i = 0; i < commands.Count(); i += 2)
                         {
                             byte highPart = (byte)(charMessage[i] <= 0x39 ? charMessage[i] - 0x30 : charMessage[i] - 0x37);
                             byte nibble = (byte)(charMessage[i + 1] <= 0x39 ? charMessage[i + 1] - 0x30 : charMessage[i + 1] - 0x37);
                             byte character = (byte)(((highPart & 0xff) << 4) + (nibble & 0xff));
                             messageSend[i / 2] = character;
-                            // crc is declared outside the loop, so the XOR keeps running across
-                            // every command sent in this call.
                             crc ^= messageSend[i / 2];
                         }  
                         // After the loop, i equals the string length, so i / 2 is the slot just
@@ -1798,6 +1798,8 @@ namespace BelviVio
                                 {
                                     try
                                     {
+                                        // Each pass decodes its replies from position 0 again.
+                                        countResponse = 0;
                                         foreach (string readData in readList)
                                         {
                                             int i = 0;
@@ -1816,6 +1818,7 @@ namespace BelviVio
 
                                             string readResponse = "";
                                             int j = 0;
+                                            crc = 0;
                                             for (j = 0; j < readData.Count(); j += 2)
                                             {
                                                 byte highPart = (byte)(charMessage[j] <= 0x39 ? charMessage[j] - 0x30 : charMessage[j] - 0x37);
@@ -1945,6 +1948,7 @@ namespace BelviVio
 
                                     string readResponse = "";
                                     int j = 0;
+                                    crc = 0;
                                     for (j = 0; j < readData.Count(); j += 2)
                                     {
                                         byte highPart = (byte)(charMessage[j] <= 0x39 ? charMessage[j] - 0x30 : charMessage[j] - 0x37);
