@@ -1298,10 +1298,12 @@ namespace BelviVio
                     {
                         int charIndex = 0;
                         // Two hex characters make one byte, so a 16-character command gives 8
-                        // bytes. The string must have even length and use uppercase hex.
+                        // data bytes and one checksum byte. The string must have even length and
+                        // use uppercase hex.
                         int message_length = stringCommands.Count();
                         byte[] charMessage = new byte[message_length];
-                        byte[] messageSend = new byte[message_length/2];
+                        byte[] messageSend = new byte[message_length/2 +1];
+                        byte crc = 0;
                         Console.WriteLine(stringCommands);
                         foreach (char messageChar in stringCommands)
                         {
@@ -1320,7 +1322,10 @@ namespace BelviVio
                             byte nibble = (byte)(charMessage[i + 1] <= 0x39 ? charMessage[i + 1] - 0x30 : charMessage[i + 1] - 0x37);
                             byte character = (byte)(((highPart & 0xff) << 4) + (nibble & 0xff));
                             messageSend[i / 2] = character;
+                            crc ^= messageSend[i / 2];
                         }
+                        // The checksum is the XOR of this frame's bytes, just past the data.
+                        messageSend[i / 2] = crc;
 
                         //Write with array bytes
                         comPort.Write(messageSend, 0, messageSend.Length);
