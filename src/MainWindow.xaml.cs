@@ -1786,13 +1786,13 @@ namespace BelviVio
                     //Here I should read
                     this.Dispatcher.Invoke(() =>
                     {
-                        if (Autorun_combobox.SelectedIndex != -1)
+                        if (Autorun_combobox.SelectedIndex != -1 && readList.Count > 0)
                         {
                             DateTime now = DateTime.Now;
                             double seconds = 0;
                             // Autorun repeats the full list until durationAutorun seconds have
                             // passed. The time is sampled after each write, so the last pass can
-                            // run past the limit.
+                            // run past the limit; an empty list takes the single pass below.
                             while (seconds <= durationAutorun)
                             {
                                 if (seconds > durationAutorun)
@@ -4366,6 +4366,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4428,6 +4429,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4472,6 +4474,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4516,6 +4519,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4560,6 +4564,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4611,6 +4616,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4648,6 +4654,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4678,6 +4685,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4722,6 +4730,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4752,6 +4761,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4789,6 +4799,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
@@ -4819,6 +4830,7 @@ namespace BelviVio
                 if (Items != listbox)
                 {
                     Items.SelectedItem = null;
+                    resetFlagsListBox();
                 }
             }
             Items = listbox;
