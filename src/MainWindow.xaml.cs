@@ -345,7 +345,6 @@ namespace BelviVio
                     readThread.Start();
 
                     _continue = true;
-                    portOpen = false;
                     singleRead = false;
                     flagRead = false;
                 }
@@ -364,7 +363,6 @@ namespace BelviVio
                     readThread.Start();
 
                     _continue = true;
-                    portOpen = false;
                     flagRead = false;
                 }
 
@@ -375,6 +373,9 @@ namespace BelviVio
                 Console.WriteLine("Not ports selected");
                 Console.WriteLine(ex);
                 portOpen = false;
+                // The failed click's request is dropped, so the next click does not take it.
+                flagRead = false;
+                flagWrite = false;
                 comPort.Close();
                 return false;
             }
@@ -429,6 +430,8 @@ namespace BelviVio
                      {
                          MessageBox.Show("ADDRESS INCORRECT(0 to 255)");
                          flagAddress = false;
+                         // Nothing is written, so a later Read does not take this write.
+                         flagWrite = false;
                          portOpen = false;
                          comPort.Close();
                      }
@@ -437,6 +440,7 @@ namespace BelviVio
 
             // A new list on each call, so commands from an earlier Write are not sent again.
             singleList = new List<string>();
+            singleWrite = false;
 
             #region CHARGER COMMAND
             if (InitConfig.chargerCommand_list.Any(o => o.Name == "Instance"))
@@ -630,15 +634,15 @@ namespace BelviVio
                 else
                 {
                     singleMaximumChargerConfigureCommand2 = maxChargerConfigure2.Value.ToString();
-                    // Percent input 0..125 is halved and the fraction dropped before it is sent as
-                    // one hex byte, e.g. 75 gives 37.5, then 37, then "25".
+                    // Percent input 0..125 is sent in steps of 0.5 percent as one hex byte, e.g.
+                    // 75 gives 150, which is "96".
                     double maxChargerConfigureToDecimal = int.Parse(singleMaximumChargerConfigureCommand2);
                     if (maxChargerConfigureToDecimal >= 0 && maxChargerConfigureToDecimal <= 125)
                     {
                         // The same 0.5 factor is applied when reading this value back in
                         // ReadChargerConfigurationStatus2.
                         double multByAmper = 0.5;
-                        maxChargerConfigureToDecimal = maxChargerConfigureToDecimal * multByAmper;
+                        maxChargerConfigureToDecimal = maxChargerConfigureToDecimal / multByAmper;
                         int maxChargerConfigureToDecimalToHex = 0;
                         maxChargerConfigureToDecimalToHex = (int)maxChargerConfigureToDecimal;
                         if (mps_CAN_check == true)
@@ -674,13 +678,13 @@ namespace BelviVio
                 else
                 {
                     singleChargeRateConfigureCommand2 = chargerRateConfigure2.Value.ToString();
-                    // Same rule as the maximum current: 0..125 halved and truncated. The byte goes
-                    // into the third data position, after "0000".
+                    // Same rule as the maximum current: 0..125 in steps of 0.5 percent. The byte
+                    // goes into the third data position, after "0000".
                     double chargeRateLimitToDecimal = int.Parse(singleChargeRateConfigureCommand2);
                     if (chargeRateLimitToDecimal >= 0 && chargeRateLimitToDecimal <= 125)
                     {
                         double multByAmper = 0.5;
-                        chargeRateLimitToDecimal = chargeRateLimitToDecimal * multByAmper;
+                        chargeRateLimitToDecimal = chargeRateLimitToDecimal / multByAmper;
                         int chargeRateLimitToDecimalToHex = (int)chargeRateLimitToDecimal;
                         if (mps_CAN_check == true)
                         {
@@ -715,12 +719,12 @@ namespace BelviVio
                 else
                 {
                     singleShoreBreakerConfigureCommand2 = shoreBreakerChargerConfigure2.Value.ToString();
-                    // Accepts 0..250, halved and truncated, e.g. 250 gives 125, which is "7D", in
-                    // the last data byte.
+                    // Accepts 0..250 amperes, sent unscaled as ReadChargerConfigurationStatus2 reads
+                    // it, e.g. 250 is "FA", in the last data byte.
                     double shoreBreakerToDecimal = int.Parse(singleShoreBreakerConfigureCommand2);
                     if (shoreBreakerToDecimal >= 0 && shoreBreakerToDecimal <= 250)
                     {
-                        double multByAmper = 0.5;
+                        double multByAmper = 1;
                         shoreBreakerToDecimal = shoreBreakerToDecimal * multByAmper;
                         int shoreBreakerToDecimalToHex = (int)shoreBreakerToDecimal;
                         if(mps_CAN_check == true)
@@ -1783,10 +1787,12 @@ namespace BelviVio
 
                 try
                 {
+                    // Only the Autorun box is read on the UI thread; the serial exchange below
+                    // runs on this worker thread so the window stays responsive.
+                    int autorunIndex = this.Dispatcher.Invoke(() => Autorun_combobox.SelectedIndex);
                     //Here I should read
-                    this.Dispatcher.Invoke(() =>
                     {
-                        if (Autorun_combobox.SelectedIndex != -1 && readList.Count > 0)
+                        if (autorunIndex != -1 && readList.Count > 0)
                         {
                             DateTime now = DateTime.Now;
                             double seconds = 0;
@@ -2045,7 +2051,7 @@ namespace BelviVio
                                 MessageBox.Show("NOTHING READ");
                             }
                         }
-                    });
+                    }
 
                     comPort.Close();
 
@@ -2277,26 +2283,26 @@ namespace BelviVio
                                     }
                                 }
                             }
-                            else if (reverse == 4 || reverse == 5)
+                            else if (reverse >= 4 && reverse <= 7)
                             {
 
-                                //Battery type
-                                data2 = arrayBytes[j].ToString();
+                                //Battery type: bits 4 to 7, bit 4 the lowest
+                                data2 = binChar.ToString();
                                 if (reverse == 4)
                                 {
                                     type = int.Parse(data2);
                                 }
                                 else if (reverse == 5)
                                 {
-                                    type += int.Parse(data2);
+                                    type += int.Parse(data2) * 2;
                                 }
                                 else if (reverse == 6)
                                 {
-                                    type += int.Parse(data2);
+                                    type += int.Parse(data2) * 4;
                                 }
                                 else if (reverse == 7)
                                 {
-                                    type += int.Parse(data2);
+                                    type += int.Parse(data2) * 8;
                                     if (type == 0)
                                     {
                                         data2 = "Flooded";
@@ -2347,7 +2353,7 @@ namespace BelviVio
                         }
                         else if (j == 5)
                         {
-                            batteryBankSize += arrayBytes[j];
+                            batteryBankSize += arrayBytes[j] * 256;
                         }
 
                         if (batteryBankSize >= 0 && batteryBankSize <= 65530)
@@ -2378,7 +2384,7 @@ namespace BelviVio
                         }
                         else if (j == 7)
                         {
-                            maxChargingCurrent += arrayBytes[j];
+                            maxChargingCurrent += arrayBytes[j] * 256;
                         }
 
                         if (maxChargingCurrent >= -1600 && maxChargingCurrent <= 1612.5)
@@ -2484,9 +2490,9 @@ namespace BelviVio
                     data2 = arrayBytes[j].ToString();
                     Instance = int.Parse(data2);
                     double multByAmp = 0.5;
-                    // A byte in 0..125 is halved, e.g. 100 gives 50. Outside that range the raw
+                    // A byte in 0..250 is halved, e.g. 200 gives 100. Outside that range the raw
                     // number is still shown, because Instance is written rather than data2.
-                    if (Instance >= 0 && Instance <= 125)
+                    if (Instance >= 0 && Instance <= 250)
                     {
                         Instance = Instance * multByAmp;
                     }
@@ -2512,7 +2518,7 @@ namespace BelviVio
                     data2 = arrayBytes[j].ToString();
                     Instance = int.Parse(data2);
                     double multByAmp = 0.5;
-                    if (Instance >= 0 && Instance <= 125)
+                    if (Instance >= 0 && Instance <= 250)
                     {
                         Instance = Instance * multByAmp;
                     }
@@ -2650,7 +2656,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= 0x0000 && arrayBytes[j] <= 0xFFFF)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            IntVoltage += arrayBytes[j];
+                            IntVoltage += arrayBytes[j] * 256;
                         }
 
                         // Example: bytes 0xC8 and 0x00 give 200 × 0.05 = 10.
@@ -2685,7 +2691,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            IntVoltage += arrayBytes[j];
+                            IntVoltage += arrayBytes[j] * 256;
                         }
 
                         double chargerCurrent = IntVoltage * 0.05;
@@ -2836,7 +2842,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= 0x0000 && arrayBytes[j] <= 0xFFFF)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            IntVoltage += arrayBytes[j];
+                            IntVoltage += arrayBytes[j] * 256;
                         }
 
                         double rmsVoltage = IntVoltage * 0.05;
@@ -2870,7 +2876,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            IntVoltage += arrayBytes[j];
+                            IntVoltage += arrayBytes[j] * 256;
                         }
                         double rmsCurrent = IntVoltage * 0.05;
 
@@ -3009,7 +3015,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= 0x0000 && arrayBytes[j] <= 0xFFFF)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakVoltage += arrayBytes[j];
+                            peakVoltage += arrayBytes[j] * 256;
                         }
                         double voltagePeakChargerACStat2 = peakVoltage * 0.05;
 
@@ -3042,7 +3048,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakCurrent += arrayBytes[j];
+                            peakCurrent += arrayBytes[j] * 256;
                         }
                         double currentPeakChargerACStat2 = peakCurrent * 0.05;
 
@@ -3075,7 +3081,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakGroundCurrent += arrayBytes[j];
+                            peakGroundCurrent += arrayBytes[j] * 256;
                         }
                         double groundCurrentChargerACStat2 = peakGroundCurrent * 0.05;
 
@@ -3223,7 +3229,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= 0x0000 && arrayBytes[j] <= 0xFFFF)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakVoltage += arrayBytes[j];
+                            peakVoltage += arrayBytes[j] * 256;
                         }
                         double voltagePeakChargerACStat2 = peakVoltage * 0.05;
 
@@ -3256,7 +3262,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakCurrent += arrayBytes[j];
+                            peakCurrent += arrayBytes[j] * 256;
                         }
                     }
                     else if (j == 6)
@@ -3264,7 +3270,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakCurrent += arrayBytes[j];
+                            peakCurrent += arrayBytes[j] * 65536;
                         }
                     }
                     else if (j == 7)
@@ -3272,7 +3278,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakCurrent += arrayBytes[j];
+                            peakCurrent += arrayBytes[j] * 16777216.0;
 
                         }
 
@@ -3401,7 +3407,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -273 && arrayBytes[j] <= 1735)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakCurrent += arrayBytes[j];
+                            peakCurrent += arrayBytes[j] * 256;
                         }
                         double currentPeakChargerACStat2 = peakCurrent * 0.03125;
 
@@ -3498,7 +3504,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= 0x0000 && arrayBytes[j] <= 0xFFFF)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            IntVoltage += arrayBytes[j];
+                            IntVoltage += arrayBytes[j] * 256;
                         }
                         double rms_Voltage = IntVoltage * 0.05;
 
@@ -3531,7 +3537,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            IntVoltage += arrayBytes[j];
+                            IntVoltage += arrayBytes[j] * 256;
                         }
                         double rms_Current = IntVoltage * 0.05;
 
@@ -3666,7 +3672,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= 0x0000 && arrayBytes[j] <= 0xFFFA)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            IntVoltage += arrayBytes[j];
+                            IntVoltage += arrayBytes[j] * 256;
                         }
                         double rms_Power = IntVoltage * 1;
 
@@ -3773,7 +3779,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= 0x0000 && arrayBytes[j] <= 0xFFFF)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakVoltage += arrayBytes[j];
+                            peakVoltage += arrayBytes[j] * 256;
                         }
                         double voltagePeakChargerACStat2 = peakVoltage * 0.05;
 
@@ -3806,7 +3812,7 @@ namespace BelviVio
                         if (arrayBytes[j] >= -1600 && arrayBytes[j] <= 1612.5)
                         {
                             temp += arrayBytes[j].ToString("X2");
-                            peakCurrent += arrayBytes[j];
+                            peakCurrent += arrayBytes[j] * 256;
                         }
                         double currentPeakChargerACStat2 = peakCurrent * 0.05;
 
@@ -4199,9 +4205,11 @@ namespace BelviVio
                         //Write with array bytes
                         comPort.Write(message_receiveResponse, 0, message_receiveResponse.Length);
                         Thread.Sleep(50);
-                        this.Dispatcher.Invoke(() =>
+                        // The reads stay on this worker thread; only the Autorun box is read on
+                        // the UI thread.
+                        int autorunIndex = this.Dispatcher.Invoke(() => Autorun_combobox.SelectedIndex);
                         {
-                            if (Autorun_combobox.SelectedIndex != -1)
+                            if (autorunIndex != -1)
                             {
                                 DateTime now = DateTime.Now;
                                 double seconds = 0;
@@ -4309,7 +4317,7 @@ namespace BelviVio
                                 }
 
                             }
-                        });
+                        }
                     }
                     comPort.Close();
                     portOpen = false;
@@ -4896,7 +4904,7 @@ namespace BelviVio
         private string stringInverterEnable = "";
 
         //First part of frame
-        private string firstPartFrame = "0xAA0000";
+        private string firstPartFrame = "AA0000";
         //Final part of frame
         private string finalPartFrame = "000001AB";
 
